@@ -9,7 +9,6 @@ using AisPlugin.Decoder;
 using ESRI.ArcGIS.Client;
 using ESRI.ArcGIS.Client.Geometry;
 using ESRI.ArcGIS.Client.Symbols;
-using GeoDataHandler;
 using GisCore;
 using NLog;
 namespace AisPlugin

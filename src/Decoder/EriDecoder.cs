@@ -1,4 +1,3 @@
-using GisCore.Extensions.System.Windows.Controls;
 using System;
 using System.Collections.Generic;
 using System.Text;
