@@ -27,7 +27,7 @@ namespace AisPlugin.Convertors
                         case 2: icon = new BitmapImage(new Uri("/AisPlugin;component/icons/HazardCone2.png", UriKind.RelativeOrAbsolute)); break;
                         case 3: icon = new BitmapImage(new Uri("/AisPlugin;component/icons/HazardCone3.png", UriKind.RelativeOrAbsolute)); break;
                         case 4: icon = new BitmapImage(new Uri("/AisPlugin;component/icons/HazardFlag.png", UriKind.RelativeOrAbsolute)); break;
-                        case 5: icon = new BitmapImage(new Uri("/AisPlugin;component/icons/HazardUnkown.png", UriKind.RelativeOrAbsolute)); break;
+                        case 5: icon = new BitmapImage(new Uri("/AisPlugin;component/icons/HazardUnknown.png", UriKind.RelativeOrAbsolute)); break;
                         // Values outside 0–5 show the unknown icon.
                         default: icon = new BitmapImage(new Uri("/AisPlugin;component/icons/HazardUnknown.png", UriKind.RelativeOrAbsolute)); break;
                     }
