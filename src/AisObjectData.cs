@@ -98,13 +98,13 @@ namespace AisPlugin
 
         public void SetLonLatFromNmea(double lon, double lat)
         {
-            // The sentinel checks compare the raw value against 181 and 91, not against a raw
-            // value multiplied by 600000. Valid raw values are divided by 600000: 10,800,000
+            // The raw values are in 1/10000 minute, so 181 and 91 degrees (not available) are
+            // 181 x 600000 and 91 x 600000. Valid raw values are divided by 600000: 10,800,000
             // becomes 18.0.
-            this.Lon = CheckDblValueNotAvailable(lon, 181);
+            this.Lon = CheckDblValueNotAvailable(lon, 181 * 600000);
             this.Lon = this.Lon == null ? null : (double?)(this.Lon / 600000.0);
 
-            this.Lat = CheckDblValueNotAvailable(lat, 91);
+            this.Lat = CheckDblValueNotAvailable(lat, 91 * 600000);
             this.Lat = this.Lat == null ? null : (double?)(this.Lat / 600000.0);
         }
         public void SetBlueSign(int val)

@@ -18,6 +18,7 @@ using GisCore.PluginInterfaces;
 using ESRI.ArcGIS.Client.Geometry;
 using NLog;
 using AisPlugin.Model;
+using AisPlugin.Convertors;
 
 namespace AisPlugin
 {
@@ -157,6 +158,9 @@ namespace AisPlugin
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            // Both workers poll CancellationPending, so they stop within their queue timeout.
+            _bgWorker.CancelAsync();
+            _bgWorkerTarget.CancelAsync();
         }
 
         /// <summary>
@@ -513,10 +517,37 @@ namespace AisPlugin
                 {
                     if (item.Coordinate != null)
                     {
-                        item.SetBearing(_aisWindow.GpsCoord.Distance(item.Coordinate), _aisWindow.GpsCoord.Bearing(item.Coordinate));
+                        double distance = _aisWindow.GpsCoord.Distance(item.Coordinate);
+                        double bearing = _aisWindow.GpsCoord.Bearing(item.Coordinate);
+                        item.SetBearing(distance, bearing);
+                        if (item.Sog.HasValue && item.Cog.HasValue)
+                        {
+                            UpdateCpaTcpa(item, distance, bearing);
+                        }
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Computes the closest point of approach (metres) and the time to it (seconds) on a plane
+        /// around the own position, with both vessels keeping their speed and course. A diverging
+        /// target gives a negative time and equal velocities give NaN, which SetCpaTcpa clears.
+        /// </summary>
+        private void UpdateCpaTcpa(AisTargetInfo target, double distance, double bearing)
+        {
+            const double toRadians = Math.PI / 180.0;
+            double ownSpeed = SpeedConverter.KnotsToMs(_aisWindow.GpsSpeed);
+            double targetSpeed = SpeedConverter.KnotsToMs(target.Sog.Value);
+            // East and north components of the target's position and velocity relative to the
+            // own ship.
+            double x = distance * Math.Sin(bearing * toRadians);
+            double y = distance * Math.Cos(bearing * toRadians);
+            double vx = targetSpeed * Math.Sin(target.Cog.Value * toRadians) - ownSpeed * Math.Sin(_aisWindow.GpsCourse * toRadians);
+            double vy = targetSpeed * Math.Cos(target.Cog.Value * toRadians) - ownSpeed * Math.Cos(_aisWindow.GpsCourse * toRadians);
+            double tcpa = -(x * vx + y * vy) / (vx * vx + vy * vy);
+            double cpa = Math.Sqrt(Math.Pow(x + vx * tcpa, 2) + Math.Pow(y + vy * tcpa, 2));
+            target.SetCpaTcpa(cpa, tcpa);
         }
 
         private void AddTarget(AisObjectData data, char channel)

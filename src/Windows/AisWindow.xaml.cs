@@ -102,6 +102,22 @@ namespace AisPlugin.Windows
         }
 
         /// <summary>
+        /// Own speed in knots, NaN when unknown.
+        /// </summary>
+        public double GpsSpeed
+        {
+            get { return _gpsSpeed; }
+        }
+
+        /// <summary>
+        /// Own course in degrees, NaN when unknown.
+        /// </summary>
+        public double GpsCourse
+        {
+            get { return _gpsCourse; }
+        }
+
+        /// <summary>
         /// Sets the gps data from MainWindow (host application)
         /// <param name="pos">Actual GPS position</param>
         /// <param name="gpsSpeed">GPS speed</param>

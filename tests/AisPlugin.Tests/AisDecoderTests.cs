@@ -32,5 +32,15 @@ namespace AisPlugin.Tests
             Assert.Equal(88, data.Heading);
             Assert.Equal(AisClassType.Class_A, data.AisClass);
         }
+
+        [Fact]
+        public void PositionNotAvailableGivesNoLonLat()
+        {
+            var data = AisPayload.PositionReport(244123456, 181 * 600000, 91 * 600000).Decode();
+
+            Assert.Equal(244123456, data.MmsiNbr);
+            Assert.Null(data.Lon);
+            Assert.Null(data.Lat);
+        }
     }
 }
