@@ -200,6 +200,8 @@ namespace AisPlugin
             // reading it must not assume they are ready.
             Graphics.AisProxy.AisStaticIntance = this;
             _aisModel = new AisModel();
+            // AisWindow binds to Targets as soon as MEF composes it, before the model exists.
+            PropertyChanged.Raise(() => Targets);
             _mapVisualizer = new MapVisualizer(_mapPlugin, _aisModel);
             _aisDecoder = new AisDecoder();
             CreateInfoMapWindow();
