@@ -33,6 +33,12 @@ namespace AisPlugin.Tests
             return this;
         }
 
+        public AisPayload CutTo(int length)
+        {
+            _bits.Length = length;
+            return this;
+        }
+
         public string[] Sentences(string formatter, int fragmentLength)
         {
             var bits = _bits.ToString();
@@ -69,11 +75,19 @@ namespace AisPlugin.Tests
         }
 
         /// <summary>
+        /// The first 38 bits of every message: type, repeat indicator and MMSI.
+        /// </summary>
+        public static AisPayload Message(int type, int mmsi)
+        {
+            return new AisPayload().Add(type, 6).Add(0, 2).Add(mmsi, 30);
+        }
+
+        /// <summary>
         /// A type 1 position report with the given raw longitude and latitude.
         /// </summary>
         public static AisPayload PositionReport(int mmsi, long lon, long lat)
         {
-            return new AisPayload().Add(1, 6).Add(0, 2).Add(mmsi, 30).Add(5, 4).Add(-128, 8).Add(123, 10).Add(1, 1)
+            return Message(1, mmsi).Add(5, 4).Add(-128, 8).Add(123, 10).Add(1, 1)
                 .Add(lon, 28).Add(lat, 27).Add(875, 12).Add(88, 9).Add(30, 6).Add(1, 2).Add(0, 23);
         }
     }
