@@ -1,5 +1,5 @@
-// Stand-in for the map plug-in of GisCore, the host program: it keeps the layers and controls that
-// it is given and draws nothing, so it raises no gesture or click.
+// Stand-in for the map plug-in of GisCore, the host program: it keeps the controls that it is given
+// for the host to show, and draws nothing, so it raises no gesture or click.
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Windows;
@@ -25,7 +25,6 @@ namespace GisCore.PluginInterfaces
     [Export(typeof(IMapPlugin))]
     public class MapPlugin : IMapPlugin
     {
-        private readonly List<GraphicsLayer> _layers = new List<GraphicsLayer>();
         private readonly List<UIElement> _controls = new List<UIElement>();
 
 #pragma warning disable 67 // no drawing: nothing is tapped or clicked
@@ -33,19 +32,16 @@ namespace GisCore.PluginInterfaces
         public event MapMouseClickHandler MapMouseClick;
 #pragma warning restore 67
 
-        public IList<GraphicsLayer> Layers
-        {
-            get { return _layers; }
-        }
-
         public IList<UIElement> Controls
         {
             get { return _controls; }
         }
 
+        /// <summary>
+        /// No drawing: the layer is not shown.
+        /// </summary>
         public void RegisterLayer(GraphicsLayer layer)
         {
-            _layers.Add(layer);
         }
 
         public void RegisterControlToMainGrid(UIElement control)

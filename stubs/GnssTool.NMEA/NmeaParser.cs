@@ -51,8 +51,7 @@ namespace GnssTool.NMEA
             int count, number;
             if (parts.Length < 6 || !int.TryParse(parts[1], out count) || !int.TryParse(parts[2], out number))
                 return null;
-            var sentence = new EncapsulationSentence(formatter, count, number, parts[3], Tail(parts, 4));
-            var key = formatter + "," + sentence.SequentialId;
+            var key = formatter + "," + parts[3];
 
             EncapsulationGroup group;
             if (number == 1)
@@ -65,7 +64,7 @@ namespace GnssTool.NMEA
                 _pending.Remove(key);
                 return null;
             }
-            group.Children.Add(sentence);
+            group.Children.Add(new EncapsulationSentence(formatter, Tail(parts, 4)));
             if (number < count)
                 return null;
             _pending.Remove(key);

@@ -36,17 +36,10 @@ namespace GnssTool.NMEA.Sentences
     /// </summary>
     public class EncapsulationSentence : Sentence
     {
-        public EncapsulationSentence(string formatter, int fragmentCount, int fragmentNumber, string sequentialId, string[] fields)
+        public EncapsulationSentence(string formatter, string[] fields)
             : base(formatter, fields)
         {
-            FragmentCount = fragmentCount;
-            FragmentNumber = fragmentNumber;
-            SequentialId = sequentialId;
         }
-
-        public int FragmentCount { get; private set; }
-        public int FragmentNumber { get; private set; }
-        public string SequentialId { get; private set; }
 
         public string EncapsulatedData
         {
