@@ -64,9 +64,10 @@ namespace AisPlugin {
                 case 3:
                     //NavStatus;You must not change the order of calls!
                     AisObjectData.SetNavStatusFromNmea(BinToInt(GetBits(39, 42)));
-                    AisObjectData.SetRotFromNmea(BinToInt(GetBits(43, 50)));
+                    // The rate of turn is signed, so its not-available value 0x80 reads as -128.
+                    AisObjectData.SetRotFromNmea((int)BinToDouble(GetBits(43, 50)));
                     AisObjectData.SetSogFromNmea(BinToInt(GetBits(51, 60)));
-                    AisObjectData.PosFixType = (PosFixTypes)BinToInt(GetBits(61, 61));
+                    AisObjectData.PosAccuracy = BinToInt(GetBits(61, 61));
                     // Longitude (28 bits) and latitude (27 bits) are two's-complement signed
                     // fields, so they go through BinToDouble instead of BinToInt.
                     AisObjectData.SetLonLatFromNmea(BinToDouble(GetBits(62, 89)), BinToDouble(GetBits(90, 116)));
@@ -150,10 +151,8 @@ namespace AisPlugin {
                     break;
                 case 21:
                     AisObjectData.SetLonLatFromNmea(BinToDouble(GetBits(165, 192)), BinToDouble(GetBits(193, 219)));
-                    // This type code field is only 5 bits wide, so it never exceeds 31. Values of
-                    // 20 to 31 therefore land on wing-in-ground, fishing or towing members.
-                    value = BinToInt(GetBits(39, 43));
-                    AisObjectData.ShipAndCargo = value < 20 ? (ShipAndCargoClassification)0 : (ShipAndCargoClassification)value;
+                    // The 5-bit aid type is no ship and cargo type, so ShipAndCargo stays Undefined.
+                    AisObjectData.AtonType = BinToInt(GetBits(39, 43));
                     AisObjectData.DimA = BinToInt(GetBits(220, 228));
                     AisObjectData.DimB = BinToInt(GetBits(229, 237));
                     AisObjectData.DimC = BinToInt(GetBits(238, 243));

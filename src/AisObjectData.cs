@@ -29,6 +29,8 @@ namespace AisPlugin
         public double? Draught;
         public int? Rot;
         public PosFixTypes PosFixType;
+        public int PosAccuracy;
+        public int AtonType;
         public int Utc;
         public int Dte;
         public int ImoNbr;

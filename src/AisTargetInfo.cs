@@ -829,10 +829,10 @@ namespace AisPlugin
                 {
                     if (Rot.HasValue && Rot.Value != 0)
                     {
-                        // Rate of turn above 180 is shown as a turn to the left, and any other
+                        // A negative rate of turn is shown as a turn to the left, and any other
                         // non-zero value as a turn to the right. Zero or a missing value shows
                         // straight ahead.
-                        HeadingFlag = Rot.Value > 180
+                        HeadingFlag = Rot.Value < 0
                             ? HeadingFlagDirection.Left
                             : HeadingFlagDirection.Right;
                     }

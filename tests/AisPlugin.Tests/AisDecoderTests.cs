@@ -35,16 +35,21 @@ namespace AisPlugin.Tests
             Assert.Equal(NavStatus.Moored, data.NavStatus);
             Assert.Equal(30, data.Utc);
             Assert.Equal(1, data.InlandSpecific.BlueSign);
+            // Bit 61 is the position accuracy flag; types 1 to 3 carry no fix type.
+            Assert.Equal(1, data.PosAccuracy);
+            Assert.Equal(PosFixTypes.Undefined, data.PosFixType);
         }
 
         [Fact]
-        public void PositionNotAvailableGivesNoLonLat()
+        public void PositionAndRateOfTurnNotAvailableGiveNull()
         {
             var data = AisPayload.PositionReport(Mmsi, 181 * 600000, 91 * 600000).Decode();
 
             Assert.Equal(Mmsi, data.MmsiNbr);
             Assert.Null(data.Lon);
             Assert.Null(data.Lat);
+            // The rate of turn is signed: its not-available value -128 is sent as 0x80.
+            Assert.Null(data.Rot);
         }
 
         [Fact]
@@ -167,12 +172,14 @@ namespace AisPlugin.Tests
         [Fact]
         public void AidToNavigationReportGivesNamePositionAndDimensions()
         {
-            var data = AisPayload.Message(21, Mmsi).Add(5, 5).Text("BUOY 7", 120).Add(1, 1).Add(8650000, 28).Add(30050000, 27)
+            // Aid type 30 is a special mark, not the fishing vessel that ship type 30 stands for.
+            var data = AisPayload.Message(21, Mmsi).Add(30, 5).Text("BUOY 7", 120).Add(1, 1).Add(8650000, 28).Add(30050000, 27)
                 .Add(1, 9).Add(2, 9).Add(3, 6).Add(4, 6).Add(0, 23).Decode();
 
             Assert.Equal("BUOY 7", data.Name);
             Assert.Equal(14.4166666667, data.Lon.Value, 9);
             Assert.Equal(50.0833333333, data.Lat.Value, 9);
+            Assert.Equal(30, data.AtonType);
             Assert.Equal(ShipAndCargoClassification.Undefined, data.ShipAndCargo);
             Assert.Equal(new[] { 1, 2, 3, 4 }, new[] { data.DimA, data.DimB, data.DimC, data.DimD });
             Assert.Equal(AisClassType.ATON, data.AisClass);
