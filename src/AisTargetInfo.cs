@@ -901,9 +901,8 @@ namespace AisPlugin
                 NavStatus = aisData.NavStatus;
             }
 
-            // Lon and Lat are dereferenced with .Value, so a message without a position throws
-            // InvalidOperationException after the other fields have already been applied.
-            SetPosition(Lon.Value, Lat.Value);
+            // A message without a position keeps the last map position.
+            if (Lon.HasValue && Lat.HasValue) SetPosition(Lon.Value, Lat.Value);
             SetLastUpdateTime();
             Logger.Debug("ended");
         }
@@ -1049,7 +1048,7 @@ namespace AisPlugin
                 Cog = aisData.Cog;
             }
 
-            SetPosition(Lon.Value, Lat.Value);
+            if (Lon.HasValue && Lat.HasValue) SetPosition(Lon.Value, Lat.Value);
             SetLastUpdateTime();
         }
 
@@ -1104,7 +1103,7 @@ namespace AisPlugin
                 Beam = DimC + DimD;
                 NotifyPropertyChanged("Beam");
             }
-            SetPosition(Lon.Value, Lat.Value);
+            if (Lon.HasValue && Lat.HasValue) SetPosition(Lon.Value, Lat.Value);
             SetLastUpdateTime();
             Logger.Debug("ended");
         }
@@ -1126,7 +1125,7 @@ namespace AisPlugin
                 Lon = aisData.Lon;
             }
 
-            SetPosition(Lon.Value, Lat.Value);
+            if (Lon.HasValue && Lat.HasValue) SetPosition(Lon.Value, Lat.Value);
             SetLastUpdateTime();
             Logger.Debug("ended");
         }
@@ -1174,7 +1173,7 @@ namespace AisPlugin
                 NotifyPropertyChanged("Beam");
             }
 
-            SetPosition(Lon.Value, Lat.Value);
+            if (Lon.HasValue && Lat.HasValue) SetPosition(Lon.Value, Lat.Value);
             SetLastUpdateTime();
 
             Logger.Debug("ended");
