@@ -24,9 +24,9 @@ namespace AisPlugin.Convertors
             }
 
             bool sign = rotValue < 0;
-            // The square law keeps the sign. For example, 127 gives 4.733 × 11.27 ≈ 53.3 °/min, -4
-            // gives -9.5 and 0 gives 0.0.
-            double rotAbsValue = 4.733 * Math.Sqrt(Math.Abs(rotValue));
+            // The inverse of the square law keeps the sign. For example, 127 gives
+            // (127 / 4.733)² ≈ 720.0 °/min, -4 gives -0.7 and 0 gives 0.0.
+            double rotAbsValue = Math.Pow(Math.Abs(rotValue) / 4.733, 2);
                if (sign) rotAbsValue = -rotAbsValue;
              
             return string.Format("{0:F1}°/{1}", rotAbsValue, "min");
