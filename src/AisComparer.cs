@@ -82,9 +82,9 @@ namespace AisPlugin
             var t1 = i1 ?? nullValue;
             var t2 = i2 ?? nullValue;
 
-            // Compares the second value to the first. With _dir = 1, the values 5 and 3 give 1, so
+            // Compares the first value to the second. With _dir = 1, the values 5 and 3 give 1, so
             // 5 sorts after 3.
-            return t2.CompareTo(t1);
+            return t1.CompareTo(t2);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace AisPlugin
             var t2 = d2 ?? nullValue;
 
             // The same argument order as the integer version, so both columns sort the same way.
-            return t2.CompareTo(t1);
+            return t1.CompareTo(t2);
         }
 
         /// <summary>

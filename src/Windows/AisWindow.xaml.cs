@@ -178,12 +178,11 @@ namespace AisPlugin.Windows
             // create the hack object
             var comparer = new AisComparer(column);
 
-            // reverse the sorting direction for the next time
-            if (column.SortDirection == null)
-                column.SortDirection = ListSortDirection.Ascending;
+            // reverse the sorting direction of the last time; the first sort is ascending
+            var direction = column.SortDirection == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
 
             // tell the comparer what the sort direction is
-            comparer.SetDirection((ListSortDirection)column.SortDirection);
+            comparer.SetDirection(direction);
 
             // tell the method that we won't handle the sorting if the comparer is not available
             e.Handled = comparer.IsAvailable;
@@ -193,7 +192,7 @@ namespace AisPlugin.Windows
             if (comparer.IsAvailable)
             {
                 // set the sort direction for the column
-                column.SortDirection = column.SortDirection == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
+                column.SortDirection = direction;
 
                 // Setting CustomSort replaces any SortDescriptions on the view.
                 lcv.CustomSort = comparer; // this line do the job!!
