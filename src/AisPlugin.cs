@@ -27,8 +27,8 @@ namespace AisPlugin
     {
         #region Private Constants
 
-        private const string GPS_NMEA_VDM_MGS = "gps:vdm"; //AIS VHF Data-link received message (static data).
-        private const string GPS_NMEA_VDO_MGS = "gps:vdo"; //AIS VHF Data-link received message own-ship (static data).
+        private const string GPS_NMEA_VDM_MSG = "gps:vdm"; //AIS VHF Data-link received message (static data).
+        private const string GPS_NMEA_VDO_MSG = "gps:vdo"; //AIS VHF Data-link received message own-ship (static data).
         private const string GPS_NMEA_ALR_MSG = "gps:alr"; //Alert status message.
         private const string GPS_POSITION_MSG = "gps:position";
         private const string IsInfoMsg = "IsInfoMsg";
@@ -177,8 +177,8 @@ namespace AisPlugin
             // right after registration find a consumer already draining the queue.
             _bgWorker.RunWorkerAsync();
 
-            _eventManager.RegisterEvent(this, GPS_NMEA_VDM_MGS);
-            _eventManager.RegisterEvent(this, GPS_NMEA_VDO_MGS);
+            _eventManager.RegisterEvent(this, GPS_NMEA_VDM_MSG);
+            _eventManager.RegisterEvent(this, GPS_NMEA_VDO_MSG);
             _eventManager.RegisterEvent(this, GPS_POSITION_MSG);
             _eventManager.RegisterEvent(this, GPS_NMEA_ALR_MSG);
             _eventManager.RegisterEvent(this, IsInfoMsg);
@@ -206,7 +206,7 @@ namespace AisPlugin
             _aisDecoder = new AisDecoder();
             CreateInfoMapWindow();
             _mapVisualizer.TargetGraphicsLayer.MouseLeftButtonDown += TargetGraphicsLayer_MouseLeftButtonDown;
-            _mapPlugin.MapGesture += new MapGestureHandler(_mapWindow_MapGesture);
+            _mapPlugin.MapGesture += new MapGestureHandler(_mapPlugin_MapGesture);
             _mapPlugin.MapMouseClick += _mapPlugin_MapMouseClick;
             Logger.Debug("ended");
         }
@@ -256,7 +256,7 @@ namespace AisPlugin
             }
         }
 
-        void _mapWindow_MapGesture(MapPoint position, ref Map.MapGestureEventArgs e)
+        void _mapPlugin_MapGesture(MapPoint position, ref Map.MapGestureEventArgs e)
         {
             if (e.Gesture == GestureType.Tap)
             {
@@ -404,8 +404,8 @@ namespace AisPlugin
                     {
                         // Events with other names are dropped here. Otherwise they would reach the
                         // default branch of ProcessNotifyEvent and throw.
-                        if ((pluginEvent.Name != GPS_NMEA_VDM_MGS)
-                        && (pluginEvent.Name != GPS_NMEA_VDO_MGS)
+                        if ((pluginEvent.Name != GPS_NMEA_VDM_MSG)
+                        && (pluginEvent.Name != GPS_NMEA_VDO_MSG)
                         && (pluginEvent.Name != GPS_POSITION_MSG)
                         && (pluginEvent.Name != GPS_NMEA_ALR_MSG)
                         && (pluginEvent.Name != IsInfoMsg)
@@ -438,7 +438,7 @@ namespace AisPlugin
         {
             switch (pluginEvent.Name)
             {
-                case GPS_NMEA_VDM_MGS:
+                case GPS_NMEA_VDM_MSG:
                     object objVDM;
                     if (pluginEvent.Data.TryGetValue("EncapsulationGroup", out objVDM))
                     {
@@ -453,7 +453,7 @@ namespace AisPlugin
                     }
                     break;
 
-                case GPS_NMEA_VDO_MGS:
+                case GPS_NMEA_VDO_MSG:
                     object objVDO;
                     if (pluginEvent.Data.TryGetValue("EncapsulationGroup", out objVDO))
                     {
