@@ -28,8 +28,8 @@ namespace AisPlugin
         private bool _isHeadingAvailable;
         private double _headingAngle;
 
-        private bool _isBaseOrAnton;
-        private bool _isLastSignal;
+        private bool _isBaseOrAton;
+        private bool _isLostSignal;
         private bool _isMoving;
 
         private double? _lon;
@@ -37,7 +37,7 @@ namespace AisPlugin
         private MapPoint _position;
         private Coordinate _coordinate;
         private int _ageLeft;
-        private DateTime _lastestUpdate;
+        private DateTime _latestUpdate;
 
         private bool _isObsolete;
         private bool _isImmortal;
@@ -141,10 +141,10 @@ namespace AisPlugin
         #region Linear properties binding (converters=0)
         public bool IsBaseOrAton
         {
-            get { return _isBaseOrAnton; }
+            get { return _isBaseOrAton; }
             set
             {
-                _isBaseOrAnton = value;
+                _isBaseOrAton = value;
                 PropertyChanged.Raise(() => IsBaseOrAton);
             }
         }
@@ -203,11 +203,11 @@ namespace AisPlugin
         {
             get
             {
-                return _isLastSignal;
+                return _isLostSignal;
             }
             set
             {
-                _isLastSignal = value;
+                _isLostSignal = value;
                 PropertyChanged.Raise(() => IsLostSignal);
             }
         }
@@ -363,10 +363,10 @@ namespace AisPlugin
         #region More properties
         public DateTime LatestUpdate
         {
-            get { return _lastestUpdate; }
+            get { return _latestUpdate; }
             private set
             {
-                _lastestUpdate = value;
+                _latestUpdate = value;
                 PropertyChanged.Raise(()=>LatestUpdate);
             }
         }
