@@ -78,7 +78,7 @@ namespace AisPlugin
             set
             {
                 _isSelected = value;
-                PropertyChanged.Raise(() => IsSelected); ;
+                PropertyChanged.Raise(() => IsSelected);
             }
         }
         public bool IsSpeedVectorVisible
@@ -87,7 +87,7 @@ namespace AisPlugin
             set
             {
                 _isSpeedVectorVisible = value;
-                PropertyChanged.Raise(() => IsSpeedVectorVisible); ;
+                PropertyChanged.Raise(() => IsSpeedVectorVisible);
             }
         }
         public bool IsHeadingVisible
@@ -96,7 +96,7 @@ namespace AisPlugin
             set
             {
                 _isHeadingVisible = value;
-                PropertyChanged.Raise(() => IsHeadingVisible); ;
+                PropertyChanged.Raise(() => IsHeadingVisible);
             }
         }
 
@@ -107,7 +107,7 @@ namespace AisPlugin
             set
             {
                 _isDangerous = value;
-                PropertyChanged.Raise(() => IsDangerous); ;
+                PropertyChanged.Raise(() => IsDangerous);
             }
         }
 
@@ -174,7 +174,7 @@ namespace AisPlugin
             set
             {
                 _headingAngle = value;
-                PropertyChanged.Raise(() => HeadingAngle); ;
+                PropertyChanged.Raise(() => HeadingAngle);
             }
         }
 
@@ -233,7 +233,7 @@ namespace AisPlugin
             set
             {
                 _blueSign = value;
-                PropertyChanged.Raise(() => BlueSign); ;
+                PropertyChanged.Raise(() => BlueSign);
             }
         }
 
@@ -243,7 +243,7 @@ namespace AisPlugin
             set
             {
                 _eni = value;
-                PropertyChanged.Raise(() => Eni); ;
+                PropertyChanged.Raise(() => Eni);
             }
         }
 
@@ -253,7 +253,7 @@ namespace AisPlugin
             set
             {
                 _shipLength = value;
-                PropertyChanged.Raise(() => ShipLength); ;
+                PropertyChanged.Raise(() => ShipLength);
             }
         }
 
@@ -263,7 +263,7 @@ namespace AisPlugin
             set
             {
                 _shipBeam = value;
-                PropertyChanged.Raise(() => ShipBeam); ;
+                PropertyChanged.Raise(() => ShipBeam);
             }
         }
 
@@ -273,7 +273,7 @@ namespace AisPlugin
             set
             {
                 _eri = value;
-                PropertyChanged.Raise(() => Eri); ;
+                PropertyChanged.Raise(() => Eri);
             }
         }
 
@@ -293,7 +293,7 @@ namespace AisPlugin
             set
             {
                 _hazardousCargo = value;
-                PropertyChanged.Raise(() => HazardousCargo); ;
+                PropertyChanged.Raise(() => HazardousCargo);
             }
         }
 
@@ -313,7 +313,7 @@ namespace AisPlugin
             set
             {
                 _isLoaded = value;
-                PropertyChanged.Raise(() => IsLoaded); ;
+                PropertyChanged.Raise(() => IsLoaded);
             }
         }
 
@@ -384,7 +384,7 @@ namespace AisPlugin
             private set
             {
                 _ageLeft = value;
-                PropertyChanged.Raise(() => AgeLeft); ;
+                PropertyChanged.Raise(() => AgeLeft);
             } 
         }
 
