@@ -1398,7 +1398,7 @@ namespace AisPlugin
             // max 600 s, last update 150 s ago gives 450/600 = 75. A MaxAisTargetAge of 0 gives a
             // division by zero in double arithmetic, so the cast to int then yields an undefined
             // value rather than an exception.
-            double ageLeftPercent = (double)actualAgeLeft / (double)_properties.MaxAisTargetAge * 100.0;
+            double ageLeftPercent = (double)actualAgeLeft / _properties.MaxAisTargetAge * 100.0;
             // Notifications fire only when the whole-percent value changes, so frequent timer
             // calls do not flood the UI with identical updates.
             if (AgeLeft != (int) ageLeftPercent)
