@@ -1003,10 +1003,9 @@ namespace AisPlugin
             ShipBeam = aisData.InlandSpecific.ShipBeam / 10.0;
             Eri = aisData.InlandSpecific.Eri;
             EriText = EriDecoder.GetShipName(aisData.InlandSpecific.Eri);
-            var solac = EriDecoder.GetSolac(aisData.InlandSpecific.Eri);
             // The ship and cargo type is overwritten with the value derived from the ERI code,
             // replacing the one from message 5.
-            ShipAndCargo = (ShipAndCargoClassification)solac;
+            ShipAndCargo = (ShipAndCargoClassification)EriDecoder.GetAisCode(aisData.InlandSpecific.Eri);
             HazardousCargo = aisData.InlandSpecific.HazardousCargo;
             MaxStaticDraught = aisData.InlandSpecific.MaxStaticDraught / 100.0;
             IsLoaded = aisData.InlandSpecific.IsLoaded;

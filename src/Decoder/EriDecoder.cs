@@ -14,7 +14,7 @@ namespace AisPlugin.Decoder
 
         /// <summary>
         /// Structure used for saving data within dictionary.
-        /// Maintains Solac code and Ship name.
+        /// Maintains AIS code and Ship name.
         /// </summary>
         private class Eri
         {
@@ -138,7 +138,7 @@ namespace AisPlugin.Decoder
         /// </summary>
 		/// <param name="eriCode">ERI code for decoding</param>
         /// <returns>IALA code</returns>
-        public static int GetSolac(short eriCode)
+        public static int GetAisCode(short eriCode)
         {
             Eri eri;
             // Unknown codes give 0, the AIS value for type not available.

@@ -9,9 +9,9 @@ namespace AisPlugin.Tests
         public void EriCodeGivesShipNameAndShipAndCargoCode()
         {
             Assert.Equal("Motor freighter", EriDecoder.GetShipName(8010));
-            Assert.Equal(79, EriDecoder.GetSolac(8010));
+            Assert.Equal(79, EriDecoder.GetAisCode(8010));
             Assert.Equal("-", EriDecoder.GetShipName(1234));
-            Assert.Equal(0, EriDecoder.GetSolac(1234));
+            Assert.Equal(0, EriDecoder.GetAisCode(1234));
         }
 
         [Fact]
