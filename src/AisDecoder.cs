@@ -89,7 +89,7 @@ namespace AisPlugin {
                     int value = BinToInt(GetBits(233, 240));
                     // Type codes below 20 map to Undefined because the enum has no members below
                     // 20.
-                    AisObjectData.ShipAndCargo = value < 20 ? (ShipAndCargoClassification)0 : (ShipAndCargoClassification)value;
+                    AisObjectData.ShipAndCargo = value < 20 ? ShipAndCargoClassification.Undefined : (ShipAndCargoClassification)value;
                     AisObjectData.DimA = BinToInt(GetBits(241, 249));
                     AisObjectData.DimB = BinToInt(GetBits(250, 258));
                     AisObjectData.DimC = BinToInt(GetBits(259, 264));
@@ -142,7 +142,7 @@ namespace AisPlugin {
                     AisObjectData.SetCogFromNmea(BinToInt(GetBits(113, 124)));
                     AisObjectData.Name = BinToStr(GetBits(144, 263)).Trim();
                     value = BinToInt(GetBits(264, 271));
-                    AisObjectData.ShipAndCargo = value < 20 ? (ShipAndCargoClassification)0 : (ShipAndCargoClassification)value;
+                    AisObjectData.ShipAndCargo = value < 20 ? ShipAndCargoClassification.Undefined : (ShipAndCargoClassification)value;
                     AisObjectData.DimA = BinToInt(GetBits(272, 280));
                     AisObjectData.DimB = BinToInt(GetBits(281, 289));
                     AisObjectData.DimC = BinToInt(GetBits(290, 295));
@@ -171,7 +171,7 @@ namespace AisPlugin {
                             break;
                         case 1:
                             value = BinToInt(GetBits(41, 48));
-                            AisObjectData.ShipAndCargo = value < 20 ? (ShipAndCargoClassification)0 : (ShipAndCargoClassification)value;
+                            AisObjectData.ShipAndCargo = value < 20 ? ShipAndCargoClassification.Undefined : (ShipAndCargoClassification)value;
                             AisObjectData.CallSign = BinToStr(GetBits(91, 132)).Trim();
                             AisObjectData.DimA = BinToInt(GetBits(133, 141));
                             AisObjectData.DimB = BinToInt(GetBits(142, 150));
