@@ -194,8 +194,7 @@ namespace AisPlugin {
             Logger.Debug("started");
             var sb = new System.Text.StringBuilder();
             foreach (GnssTool.NMEA.Sentences.EncapsulationSentence sentence in group.Children) {
-                var data = sentence.EncapsulatedData;
-                sb.Append(data);
+                sb.Append(sentence.EncapsulatedData);
             }
             return sb.ToString();
         }
