@@ -56,7 +56,7 @@ namespace AisPlugin.Convertors
             return retVal;
         }
 
-        private string FormatNautilSpeed(double Speed)
+        private string FormatNauticalSpeed(double Speed)
         {
             return double.IsNaN(Speed) ? "-" : String.Format("{0:F1} {1}", Speed, GetKnots());
         }
@@ -91,7 +91,7 @@ namespace AisPlugin.Convertors
             double speed = System.Convert.ToDouble(value);
             string retVal = "";
 
-            // Always metric; FormatNautilSpeed is not used here.
+            // Always metric; FormatNauticalSpeed is not used here.
             retVal = this.FormatMetricSpeed(speed);
             return retVal;
         }
