@@ -89,11 +89,9 @@ namespace AisPlugin.Convertors
             }
             // Non-numeric input throws FormatException, which is not caught.
             double speed = System.Convert.ToDouble(value);
-            string retVal = "";
 
             // Always metric; FormatNauticalSpeed is not used here.
-            retVal = this.FormatMetricSpeed(speed);
-            return retVal;
+            return this.FormatMetricSpeed(speed);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
